@@ -1,0 +1,9 @@
+namespace TeltaNix.Bridge
+{
+    public interface AdsResponse
+    {
+        void OnRewardedVideoAdDismissed();
+        void OnRewardedVideoAdDidRewardUser();
+        void OnInterstitialAdDismissed();
+    }
+}

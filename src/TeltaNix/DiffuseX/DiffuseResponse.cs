@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace TeltaNix.DiffuseX
+{
+    public interface DiffuseResponse
+    {
+        void OnDiffuseResponse(ResponseCode code);
+    }
+}
