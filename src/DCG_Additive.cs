@@ -31,7 +31,7 @@ public class DCG_Additive : MonoBehaviour {
             RaycastHit2D hit2D = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector3.forward);
             if (hit2D.collider != null && hit2D.collider.gameObject == gameObject && isAdditiveUnlock()) {
                 // sound
-                WUU_AudioManager.instance.PlaySound("sound_choose");
+                DRADELIX_AudioManager.instance.PlaySound("sound_choose");
 
                 currentDragObj = gameObject;
                 // The collider stays off from pickup until the return tween ends, so the item

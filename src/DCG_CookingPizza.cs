@@ -21,7 +21,7 @@ public class DCG_CookingPizza : DCG_Cooking
             RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector3.forward);
             if (hit.collider != null && hit.collider.gameObject == gameObject)
             {
-                WUU_AudioManager.instance.PlaySound("sound_choose");
+                DRADELIX_AudioManager.instance.PlaySound("sound_choose");
                 currentDragObj = gameObject;
             }
         }
@@ -63,7 +63,7 @@ public class DCG_CookingPizza : DCG_Cooking
                     {
                         if (hit.collider.gameObject.GetComponent<DCG_Trash>().IsTrashUnlock())
                         {
-                            WUU_AudioManager.instance.PlaySound("sound_delete");
+                            DRADELIX_AudioManager.instance.PlaySound("sound_delete");
                             if (cookingObj != null)
                             {
                                 Destroy(cookingObj);

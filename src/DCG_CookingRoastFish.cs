@@ -19,7 +19,7 @@ public class DCG_CookingRoastFish : DCG_Cooking
     {
         if (cookingObj != null)
         {
-            WUU_AudioManager.instance.PlaySound("sound_oven_open");
+            DRADELIX_AudioManager.instance.PlaySound("sound_oven_open");
             Transform leftSprite = cookingObj.transform.GetChild(0);
             Transform rightSprite = cookingObj.transform.GetChild(1);
             if (isFlip)

@@ -88,7 +88,7 @@ public class DCG_CustomerController : MonoBehaviour
     private void createCustomer(int waitIndex)
     {
         //声音
-        WUU_AudioManager.instance.PlaySound("sound_customer");
+        DRADELIX_AudioManager.instance.PlaySound("sound_customer");
 
         GameObject currentCustomer = (GameObject)Instantiate(customerPrefabs[Random.Range(0, customerPrefabs.Length)]);
         // The int Random.Range excludes its max, so orderFoodIndexMax 1 yields only index 0.
