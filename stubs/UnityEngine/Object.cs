@@ -171,6 +171,8 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
+        public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
+
         public T GetComponentInChildren<T>()
         {
             if (!activeInHierarchy)
