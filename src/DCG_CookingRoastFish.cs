@@ -63,6 +63,7 @@ public class DCG_CookingRoastFish : DCG_Cooking
         if (GetComponent<DCG_Kitchenware>().PutFoodToKitchenware(food.transform, Vector3.one))
         {
             cookingObj = food;
+            isFlip = false;
             GetComponent<DCG_Kitchenware>().SetCookingStateChange(cookingObj.transform.GetChild(1).GetComponent<DCG_StateChange>());
             return true;
         }

@@ -362,6 +362,8 @@ public class DCG_UI_Cooking : MonoBehaviour, DiffuseResponse
     {
         NativePlugin.ShowBannerAd();
 
+        lastCoin = 0;
+
         targetPanel.SetActive(true);
         targetPanel.transform.localScale = Vector3.zero;
         targetPanel.transform.DOScale(1.0f, 1.5f).SetEase(Ease.OutElastic);

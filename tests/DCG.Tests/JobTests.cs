@@ -153,6 +153,10 @@ public class JobTests : KitchenTest
         Assert.Equal(new[] { "GrilledFish", "GrilledFish" }, new[] { 0, 1 }.Select(i => Find("Fish_(Clone)").transform.GetChild(i).name));
         Run("drag Fish_(Clone) Spot0", "wait 0.1");
         Assert.Equal("25/50", Text("LevelCoins"));
+
+        // The next fish turns at the first click too.
+        Run("drag FishBox FishGrill", "click FlipFood");
+        Assert.False(Find("Fish_(Clone)").transform.GetChild(0).GetComponent<SpriteRenderer>().enabled);
     }
 
     [Fact]
@@ -236,6 +240,12 @@ public class JobTests : KitchenTest
         Assert.Equal(new[] { "TARGET 2", "40S", "30" }, new[] { Text("Level"), Text("LevelTime"), Text("TargetCoins") });
         Assert.Equal(28, DCG_CustomerController.controller.customerWaitTime);
         Assert.Equal(2, DCG_CustomerController.controller.orderFoodIndexMax);
+
+        // The new level's first pay pops up in full.
+        UnityEngine.Random.InitState(5);
+        Run("click OnStartTargetClick", "wait 4.1");
+        HotDog(0);
+        Assert.Equal("+10", Text("AddCoin"));
     }
 
     [Fact]
