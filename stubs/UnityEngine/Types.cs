@@ -210,9 +210,12 @@ namespace UnityEngine.UI
 {
     public class Image : Behaviour
     {
+        float fill = 1;
         public Sprite sprite;
-        public float fillAmount = 1;
         public Color color = Color.white;
+
+        // Kept between 0 and 1, as in the engine.
+        public float fillAmount { get { return fill; } set { fill = Math.Max(0, Math.Min(1, value)); } }
     }
 
     public class Text : Behaviour

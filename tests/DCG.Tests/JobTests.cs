@@ -360,7 +360,7 @@ public class JobTests : KitchenTest
         Load();
         Run("click OnCoinClick");
         Assert.Equal(new[] { "$0.99", "100" }, new[] { Text("Money"), Text("PackCoins") });
-        Run("click OnIAPClick 0", "click IAP_AddCoinCall 0");
+        Run("click OnIAPClick 0");
         Assert.Contains("store: coin_0 not paid", output.ToString());
         Assert.Equal(0, DCG_DataManager.instance.coinCount);
 
