@@ -13,7 +13,7 @@ namespace UnityEngine
     public static class Engine
     {
         public static float frameTime = 1f / 30;
-        public static int frameCount;
+        internal static int frameCount;
         public static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly HashSet<GameObject> keptOnLoad = new HashSet<GameObject>();
         internal static readonly List<(Object obj, float delay)> destroyQueue = new List<(Object, float)>();
@@ -189,7 +189,7 @@ namespace UnityEngine
         }
 
         /// <summary>A message such as Update, found by name on the class or a base class, private ones too.</summary>
-        public static MethodInfo FindMessage(Type type, string name)
+        internal static MethodInfo FindMessage(Type type, string name)
         {
             if (!messages.TryGetValue((type, name), out MethodInfo found))
             {
