@@ -296,19 +296,27 @@ namespace UnityEngine
                 : new Dictionary<string, int>();
         }
 
+        // Read from the file on first use.
+        static Dictionary<string, int> loaded
+        {
+            get
+            {
+                if (values == null)
+                {
+                    Load();
+                }
+                return values;
+            }
+        }
+
         public static int GetInt(string key, int defaultValue = 0)
         {
-            if (values == null)
-            {
-                Load();
-            }
-            return values.TryGetValue(key, out int value) ? value : defaultValue;
+            return loaded.TryGetValue(key, out int value) ? value : defaultValue;
         }
 
         public static void SetInt(string key, int value)
         {
-            GetInt(key);
-            values[key] = value;
+            loaded[key] = value;
             Save();
         }
 
