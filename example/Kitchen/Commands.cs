@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The typed commands of shared/KITCHEN.md, one a line: they press buttons, move the mouse and run frames
+/// The typed commands of the README, one a line: they press buttons, move the mouse and run frames
 /// at 30 a second, as a player and the engine would.
 /// </summary>
 public static class Commands

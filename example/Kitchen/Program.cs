@@ -1,6 +1,6 @@
 using System;
 
-// Starts the game as the engine would, then reads the typed commands of shared/KITCHEN.md from standard input.
+// Starts the game as the engine would, then reads the README's typed commands from standard input.
 KitchenScene.Start();
 string line;
 while ((line = Console.ReadLine()) != null)

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test for each job of shared/JOBS.md, played with the example's commands.</summary>
+/// <summary>One test for each job of the game, played with the example's commands.</summary>
 public class JobTests : KitchenTest
 {
     const string hotDogToGo = "drag SausageBox Grill|drag KetchupBottle Grill|wait 3.1|tap Grill|wait 0.6";
@@ -50,10 +50,12 @@ public class JobTests : KitchenTest
     public void ExplainPages_StepThroughPicturesThenOpenTargetAndAreRemembered()
     {
         Load();
-        Run("click OnStartGameClick", "click OnNextExplain");
+        Run("click OnStartGameClick");
         Assert.Equal("Explain0", Find("ExplainImage").GetComponent<Image>().sprite.name);
         Run("click OnNextExplain");
         Assert.Equal("Explain1", Find("ExplainImage").GetComponent<Image>().sprite.name);
+        Run("click OnNextExplain");
+        Assert.Equal("Explain2", Find("ExplainImage").GetComponent<Image>().sprite.name);
         Assert.False(Active("Target"));
 
         Run("click OnNextExplain", "wait 0.6");
