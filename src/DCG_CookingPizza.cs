@@ -45,17 +45,22 @@ public class DCG_CookingPizza : DCG_Cooking
                 {
                     if (hit.collider.tag == "Kitchenware")
                     {
-                        if (hit.collider.gameObject.GetComponent<DCG_Kitchenware>().IsKitchenwareUnlock())
+                        if (cookingObj != null && hit.collider.gameObject.GetComponent<DCG_Kitchenware>().IsKitchenwareUnlock())
                         {
                             // The built pizza (cookingObj) goes to the kitchenware at scale 0.38,
                             // not the plate being dragged.
                             bool isPut = hit.collider.gameObject.GetComponent<DCG_Kitchenware>().PutFoodToKitchenware(cookingObj.transform, new Vector3(0.38f, 0.38f, 0.38f));
                             if (isPut)
                             {
-                                // A successful put resets the cooking step and sets guide step 4,
-                                // which DCG_GuideController turns into its animation.
-                                DCG_CookingController.controller.currentCookingStep = 0;
-                                DCG_CookingController.controller.currentStep = 4;
+                                // The pizza has left the plate. A successful put resets the cooking
+                                // step and sets guide step 4, which DCG_GuideController turns into its
+                                // animation.
+                                cookingObj = null;
+                                if (DCG_CookingController.controller != null)
+                                {
+                                    DCG_CookingController.controller.currentCookingStep = 0;
+                                    DCG_CookingController.controller.currentStep = 4;
+                                }
                             }
                         }
                     }
@@ -68,7 +73,10 @@ public class DCG_CookingPizza : DCG_Cooking
                             {
                                 Destroy(cookingObj);
                             }
-                            DCG_CookingController.controller.currentCookingStep = 0;
+                            if (DCG_CookingController.controller != null)
+                            {
+                                DCG_CookingController.controller.currentCookingStep = 0;
+                            }
                         }
                     }
                 }
@@ -86,7 +94,8 @@ public class DCG_CookingPizza : DCG_Cooking
     }
     public override bool Cooking(GameObject food)
     {
-        if (isRepeatPut(food.name))
+        // The first ingredient is cookingObj itself, not one of its children.
+        if (isRepeatPut(food.name) || (cookingObj != null && cookingObj.name == food.name))
         {
             return false;
         }

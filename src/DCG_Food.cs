@@ -111,11 +111,15 @@ public class DCG_Food : MonoBehaviour
 
                                     // currentStep advances on every accepted drop,
                                     // currentCookingStep only when isAddStep is set, so several
-                                    // ingredients can share one cooking step.
-                                    DCG_CookingController.controller.currentStep++;
-                                    if (isAddStep)
+                                    // ingredients can share one cooking step. With no controller
+                                    // there are no steps to advance.
+                                    if (DCG_CookingController.controller != null)
                                     {
-                                        DCG_CookingController.controller.currentCookingStep++;
+                                        DCG_CookingController.controller.currentStep++;
+                                        if (isAddStep)
+                                        {
+                                            DCG_CookingController.controller.currentCookingStep++;
+                                        }
                                     }
                                 }
                                 else
@@ -134,10 +138,13 @@ public class DCG_Food : MonoBehaviour
                             {
                                 DRADELIX_AudioManager.instance.PlaySound("sound_putdown");
 
-                                DCG_CookingController.controller.currentStep++;
-                                if (isAddStep)
+                                if (DCG_CookingController.controller != null)
                                 {
-                                    DCG_CookingController.controller.currentCookingStep++;
+                                    DCG_CookingController.controller.currentStep++;
+                                    if (isAddStep)
+                                    {
+                                        DCG_CookingController.controller.currentCookingStep++;
+                                    }
                                 }
                             }
                             else

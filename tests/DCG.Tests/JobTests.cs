@@ -141,8 +141,18 @@ public class JobTests : KitchenTest
         Assert.Equal(new[] { "Cheese_(Clone)", "Tomato_(Clone)" },
                      Enumerable.Range(0, 2).Select(i => Find("Dough_(Clone)").transform.GetChild(i).name));
         Assert.Equal(2, Find("Dough_(Clone)").transform.childCount);
-        Run("drag PizzaPlate Oven", "wait 3.1", "tap Oven", "wait 0.6", "drag Bag Spot0", "wait 0.1");
+        Run("drag PizzaPlate Oven", "wait 3.1", "tap Oven", "wait 0.6");
+
+        // The empty plate on the oven takes no packed pizza back, and fails neither then nor once it is served.
+        Run("drag DoughBox Grill", "drag PizzaPlate Oven", "wait 0.6");
+        Assert.Equal(2, Find("Bag").transform.childCount);
+        Run("drag Bag Spot0", "wait 0.1", "drag PizzaPlate Oven", "wait 0.6");
         Assert.Equal("20/40", Text("LevelCoins"));
+
+        // With no cooking controller, an ingredient is still put down.
+        DCG_CookingController.controller = null;
+        Run("drag DoughBox PizzaPlate");
+        Assert.Equal(2, Find("PizzaPlate").transform.childCount);
     }
 
     [Fact]
