@@ -30,7 +30,7 @@ public class DCG_CookingRoastFish : DCG_Cooking
                 rightSprite.GetComponent<SpriteRenderer>().enabled = false;
                 rightSprite.GetComponent<DCG_StateChange>().StartChange();
 
-                cookingObj.transform.parent.transform.GetComponent<DCG_Kitchenware>().SetCookingStateChange(rightSprite.GetComponent<DCG_StateChange>());
+                cookingObj.transform.parent.GetComponent<DCG_Kitchenware>().SetCookingStateChange(rightSprite.GetComponent<DCG_StateChange>());
 
                 isFlip = false;
             }
@@ -42,7 +42,7 @@ public class DCG_CookingRoastFish : DCG_Cooking
                 rightSprite.GetComponent<SpriteRenderer>().enabled = true;
                 rightSprite.GetComponent<DCG_StateChange>().StopChange();
 
-                cookingObj.transform.parent.transform.GetComponent<DCG_Kitchenware>().SetCookingStateChange(leftSprite.GetComponent<DCG_StateChange>());
+                cookingObj.transform.parent.GetComponent<DCG_Kitchenware>().SetCookingStateChange(leftSprite.GetComponent<DCG_StateChange>());
                 isFlip = true;
             }
 

@@ -340,7 +340,7 @@ public class DCG_Customer : MonoBehaviour {
 		//付錢
 		if (payMoney > 0) {
 			// Needs DCG_CustomerController.controller and its coinPrefab to exist.
-			var coinObj = Instantiate(DCG_CustomerController.controller.coinPrefab) as GameObject;
+			var coinObj = Instantiate(DCG_CustomerController.controller.coinPrefab);
 			coinObj.transform.position = pointCoin.transform.position;
 			coinObj.GetComponent<DCG_Coin>().CreateCoin(payMoney);
 

@@ -90,7 +90,7 @@ public class DCG_CustomerController : MonoBehaviour
         //声音
         DRADELIX_AudioManager.instance.PlaySound("sound_customer");
 
-        GameObject currentCustomer = (GameObject)Instantiate(customerPrefabs[Random.Range(0, customerPrefabs.Length)]);
+        GameObject currentCustomer = Instantiate(customerPrefabs[Random.Range(0, customerPrefabs.Length)]);
         // The int Random.Range excludes its max, so orderFoodIndexMax 1 yields only index 0.
         currentCustomer.GetComponent<DCG_Customer>().InitCustomer(Random.Range(orderFoodIndexMin, orderFoodIndexMax), Random.Range(orderDrinkIndexMin, orderDrinkIndexMax), customerWaitTime);
         // Parenting to the spot is what marks it occupied. getWaitPointIndex treats a spot with no

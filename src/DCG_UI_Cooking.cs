@@ -615,7 +615,7 @@ public class DCG_UI_Cooking : MonoBehaviour, DiffuseResponse
 
         for (int x = 0; x < iapInfos.Length; x++)
         {
-            iapInfos[x].moneyText.text = iapInfos[x].iapMoney.ToString();
+            iapInfos[x].moneyText.text = iapInfos[x].iapMoney;
             iapInfos[x].coinText.text = iapInfos[x].coin.ToString();
         }
     }
