@@ -197,9 +197,8 @@ public class DCG_Customer : MonoBehaviour {
 		orderFoodObj.SetActive(false);
 
 		//50%
-		int rr = UnityEngine.Random.Range(-1f, 1f) >= 0 ? 1 : 0;
 		// Random.Range over -1..1 checked for >= 0 gives roughly even odds.
-		if (rr > 0) {
+		if (UnityEngine.Random.Range(-1f, 1f) >= 0) {
 			setFood(foodMenuIndex);
 		}
 
@@ -209,8 +208,7 @@ public class DCG_Customer : MonoBehaviour {
 			orderDrinkObj.SetActive(false);
 
 			//50%
-			rr = UnityEngine.Random.Range(-1f, 1f) >= 0 ? 1 : 0;
-			if (rr > 0) {
+			if (UnityEngine.Random.Range(-1f, 1f) >= 0) {
 				setDrink(drinkIndex);
 			}
 		}
