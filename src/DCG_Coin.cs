@@ -31,11 +31,11 @@ public class DCG_Coin : MonoBehaviour {
 		coinCount = count;
 
 		//自動判斷比例
-		int catIndex = (coinCount - 1) / (coinAllCount / coinSprites.Length);
-		if (catIndex > coinSprites.Length - 1) {
-			catIndex = coinSprites.Length - 1;
+		int spriteIndex = (coinCount - 1) / (coinAllCount / coinSprites.Length);
+		if (spriteIndex > coinSprites.Length - 1) {
+			spriteIndex = coinSprites.Length - 1;
 		}
 
-		coinSpriteRenderer.sprite = coinSprites[catIndex];
+		coinSpriteRenderer.sprite = coinSprites[spriteIndex];
 	}
 }
