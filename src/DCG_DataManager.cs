@@ -90,7 +90,7 @@ public class DCG_DataManager : MonoBehaviour {
 	/// 存入已解鎖物件
 	/// </summary>
 	/// <param name="key"></param>
-	public void SaveUnlcok(string key) {
+	public void SaveUnlock(string key) {
 		PlayerPrefs.SetInt(key, 1);
 	}
 

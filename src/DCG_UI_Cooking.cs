@@ -533,7 +533,7 @@ public class DCG_UI_Cooking : MonoBehaviour, DiffuseResponse
 
         if (DCG_DataManager.instance.ReduceCoin(unlockInfos[index].unlockCoin))
         {
-            DCG_DataManager.instance.SaveUnlcok(unlockInfos[index].key);
+            DCG_DataManager.instance.SaveUnlock(unlockInfos[index].key);
             setUnlockState(index);
         }
         else

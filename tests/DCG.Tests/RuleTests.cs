@@ -113,7 +113,7 @@ public class RuleTests : KitchenTest
         Assert.False(data.IsUnlock("KEY_LOCK_1"));
         PlayerPrefs.SetInt("KEY_LOCK_1", 0);
         Assert.False(data.IsUnlock("KEY_LOCK_1"));
-        data.SaveUnlcok("KEY_LOCK_1");
+        data.SaveUnlock("KEY_LOCK_1");
         Assert.True(data.IsUnlock("KEY_LOCK_1"));
         Assert.False(data.IsUnlock("KEY_LOCK_2"));
 
