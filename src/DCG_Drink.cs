@@ -35,10 +35,10 @@ public class DCG_Drink : MonoBehaviour
         {
             if (currentDragObj != null)
             {
-                Vector3 temp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 // A z of -8 keeps the dragged object in front of the scene while it follows the
                 // pointer.
-                currentDragObj.transform.position = new Vector3(temp.x, temp.y, -8);
+                currentDragObj.transform.position = new Vector3(mousePos.x, mousePos.y, -8);
             }
         }
         else if (Input.GetMouseButtonUp(0))

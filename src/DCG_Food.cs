@@ -72,8 +72,8 @@ public class DCG_Food : MonoBehaviour
         {
             if (dragObj != null)
             {
-                Vector3 temp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-                dragObj.transform.position = new Vector3(temp.x, temp.y, -8);
+                Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                dragObj.transform.position = new Vector3(mousePos.x, mousePos.y, -8);
             }
         }
         else if (Input.GetMouseButtonUp(0))
@@ -98,10 +98,10 @@ public class DCG_Food : MonoBehaviour
                             if (hit.collider.gameObject.GetComponent<DCG_Kitchenware>().IsKitchenwareUnlock())
                             {
                                 GameObject putDownObj = Instantiate(putDownPrefab);
-                                Vector3 temp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                                Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                                 // The placed object starts at z 0 under the pointer; Cooking may
                                 // move it elsewhere.
-                                putDownObj.transform.position = new Vector3(temp.x, temp.y, 0);
+                                putDownObj.transform.position = new Vector3(mousePos.x, mousePos.y, 0);
 
                                 // A rejected drop destroys the new object so no stray ingredient
                                 // is left in the scene.
@@ -131,8 +131,8 @@ public class DCG_Food : MonoBehaviour
                         else
                         {
                             GameObject putDownObj = Instantiate(putDownPrefab);
-                            Vector3 temp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-                            putDownObj.transform.position = new Vector3(temp.x, temp.y, 0);
+                            Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                            putDownObj.transform.position = new Vector3(mousePos.x, mousePos.y, 0);
 
                             if (hit.collider.transform.GetComponent<DCG_Cooking>().Cooking(putDownObj))
                             {

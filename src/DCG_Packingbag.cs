@@ -36,8 +36,8 @@ public class DCG_Packingbag : MonoBehaviour
         {
             if (currentDragObj != null)
             {
-                Vector3 temp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-                currentDragObj.transform.position = new Vector3(temp.x, temp.y, -8);
+                Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                currentDragObj.transform.position = new Vector3(mousePos.x, mousePos.y, -8);
             }
         }
         else if (Input.GetMouseButtonUp(0))

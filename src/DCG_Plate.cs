@@ -72,10 +72,10 @@ public class DCG_Plate : MonoBehaviour {
 			//拖曳時 設定位置
 		} else if (Input.GetMouseButton(0)) {
 			if (currentDragObj != null) {
-				Vector3 temp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+				Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 				
 				// Z is pinned to -8 whatever depth ScreenToWorldPoint returns.
-				currentDragObj.transform.position = new Vector3(temp.x, temp.y, -8f);
+				currentDragObj.transform.position = new Vector3(mousePos.x, mousePos.y, -8f);
 			}
 			
 
